@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.Runtime.CompilerServices;
 using Boo.Lang.Runtime;
 using UnityScript.Lang;
