@@ -149,9 +149,10 @@ public class Game_GUI : MonoBehaviour
             if (game_over && ! pause_bool)
             { PopUp(); }
         }
-        // Score and pause button show only while the round is running.
+        // Score, fuel bar and pause button show only while the round is running.
         if (! pause_bool && ! game_over)
         {
+            DrawProgress();
             GUI.Label(new Rect((float)20, (float)30, (float)popUp_bg.width, (float)40),
                       Boo.Lang.Runtime.RuntimeServices.op_Addition("Score: ", Score_coin),
                       score_style);
