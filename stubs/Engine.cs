@@ -61,11 +61,6 @@ namespace UnityEngine
         {
             ints[key] = value;
         }
-
-        public static void DeleteAll()
-        {
-            ints.Clear();
-        }
     }
 
     public static class Application
