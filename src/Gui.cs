@@ -41,8 +41,8 @@ public class Gui : MonoBehaviour
     public bool pause_;
 
     /// <summary>
-    /// Stays true until the first touch on the drive area, so the car remains braked from the start
-    /// until the player drives.
+    /// Stays true until the first touch on the drive area or the first keyboard drive, so the car
+    /// remains braked from the start until the player drives.
     /// </summary>
     public bool game_start;
 
@@ -73,7 +73,8 @@ public class Gui : MonoBehaviour
         TouchButtonsEnabledGlobal = TouchButtonsEnabledLocal;
         if (game_start)
         {
-            Move.CarHandbrake = true;
+            game_start = Input.GetAxis("Horizontal") == 0;
+            Move.CarHandbrake = game_start;
         }
     }
 
@@ -170,7 +171,7 @@ public class Gui : MonoBehaviour
                 }
             }
         }
-        else
+        else if (TouchButtonsEnabledLocal == flag)
         { Move.CarHandbrake = true; }
     }
 

@@ -78,6 +78,12 @@ public class SceneTests
         Assert.True(Wheel("WheelBack").freezeRotation);
         Run("key Space up", "frames 1");
         Assert.False(Wheel("WheelBack").freezeRotation);
+        Program.Load("Game");
+        Run("axis Horizontal 1", "frames 2");
+        Assert.False(Wheel("WheelBack").freezeRotation);
+        Script<Gui>("Gui").TouchButtonsEnabledLocal = false;
+        Run("frames 2");
+        Assert.False(Wheel("WheelBack").freezeRotation);
     }
 
     [Fact]
