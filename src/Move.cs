@@ -114,11 +114,10 @@ public class Move : MonoBehaviour
 
     public virtual void FixedUpdate()
     {
-        bool flag = true;
         CalculateVelocity();
         GetUserInput();
         GetCurrentspeed();
-        if (UserControlled == flag)
+        if (UserControlled)
         {
             int i = 0;
             while (i <= Wheels.Length - 1)
@@ -165,18 +164,17 @@ public class Move : MonoBehaviour
 
     public virtual void CalculateVelocity()
     {
-        bool flag = true;
-        if (Gui.TouchButtonsEnabledGlobal == flag)
+        if (Gui.TouchButtonsEnabledGlobal)
         {
             // For example, 15 * 1 * 0.02 * 10 gives 3 at a 0.02 fixed step, far below the clamp of
             // 130.
             CurrentVelocity = Acceleration * InputGetAxis("Horizontal") * Time.deltaTime * 10;
-            Velocity = Mathf.Clamp(CurrentVelocity, (float)(-MaxSpeed), (float)MaxSpeed);
+            Velocity = Mathf.Clamp(CurrentVelocity, -MaxSpeed, MaxSpeed);
         }
         if (! Gui.TouchButtonsEnabledGlobal)
         {
             CurrentVelocity = Acceleration * Input.GetAxis("Horizontal") * Time.deltaTime * 10;
-            Velocity = Mathf.Clamp(CurrentVelocity, (float)(-MaxSpeed), (float)MaxSpeed);
+            Velocity = Mathf.Clamp(CurrentVelocity, -MaxSpeed, MaxSpeed);
             if (! (Input.GetAxis("Horizontal") >= 0))
             {
                 CarMoveLeft = true;
@@ -200,8 +198,7 @@ public class Move : MonoBehaviour
 
     public virtual void GetUserInput()
     {
-        bool flag = true;
-        if (Input.GetKey(KeyCode.Space) || CarHandbrake == flag)
+        if (Input.GetKey(KeyCode.Space) || CarHandbrake)
         {
             int i = 0;
             while (i <= Wheels.Length - 1)
@@ -226,7 +223,7 @@ public class Move : MonoBehaviour
         {
             Application.LoadLevel(Application.loadedLevel);
         }
-        if (Input.GetKey(KeyCode.Z) || CarFlip == flag)
+        if (Input.GetKey(KeyCode.Z) || CarFlip)
         { FlipCar(); }
     }
 

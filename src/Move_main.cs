@@ -49,7 +49,7 @@ public class Move_main : MonoBehaviour
 		Move_main.CarFlip = false;
 		Move_main.Reset = false;
 		Move_main.axisH = 0f;
-		((Rigidbody)this.CarBody.rigidbody).centerOfMass = this.CenterOfMass.transform.localPosition;
+		this.CarBody.rigidbody.centerOfMass = this.CenterOfMass.transform.localPosition;
 		int i = 0;
 		// Each wheel needs a SphereCollider. The radius is read once here, so changing a
 		// collider's size later has no effect.
@@ -63,11 +63,10 @@ public class Move_main : MonoBehaviour
 
 	public virtual void FixedUpdate()
 	{
-		bool flag = true;
 		this.CalculateVelocity();
 		this.GetUserInput();
 		this.GetCurrentspeed();
-		if (this.UserControlled == flag)
+		if (this.UserControlled)
 		{
 			int i = 0;
 			while (i <= this.Wheels.Length - 1)
@@ -84,17 +83,15 @@ public class Move_main : MonoBehaviour
 	{
 		float velocity = this.Velocity * 20f;
 		Vector3 force = this.SmokeEmmiter.force;
-		float num;
-		force.y = num = velocity;
-		Vector3 vector;
-		this.SmokeEmmiter.force = vector = force;
+		force.y = velocity;
+		this.SmokeEmmiter.force = force;
 	}
 
 	public virtual float InputGetAxis(string axis)
 	{
-		float axis2 = Input.GetAxis(axis);
+		float inputAxis = Input.GetAxis(axis);
 		// Axis values within ±0.005 are treated as zero so that stick noise counts as no input.
-		return (!(Mathf.Abs(axis2) <= 0.005f)) ? axis2 : 0f;
+		return (!(Mathf.Abs(inputAxis) <= 0.005f)) ? inputAxis : 0f;
 	}
 
 	public virtual void CalculateVelocity()
@@ -105,7 +102,7 @@ public class Move_main : MonoBehaviour
 			// deltaTime 0.02, 15*0.02*10 gives 3.
 			this.CurrentVelocity = this.Acceleration * 1f * Time.deltaTime * 10f;
 			// The clamp only matters when Acceleration*deltaTime*10 exceeds MaxSpeed.
-			this.Velocity = Mathf.Clamp(this.CurrentVelocity, (float)(-(float)this.MaxSpeed), (float)this.MaxSpeed);
+			this.Velocity = Mathf.Clamp(this.CurrentVelocity, -this.MaxSpeed, this.MaxSpeed);
 			Move_main.axisH = 1f;
 			Move_main.CarMoveLeft = false;
 			Move_main.CarMoveRight = true;
@@ -123,15 +120,14 @@ public class Move_main : MonoBehaviour
 
 	public virtual void GetUserInput()
 	{
-		bool flag = true;
-		if (Input.GetKey(KeyCode.Space) || Move_main.CarHandbrake == flag)
+		if (Input.GetKey(KeyCode.Space) || Move_main.CarHandbrake)
 		{
 			int i = 0;
 			while (i <= this.Wheels.Length - 1)
 			{
 				// Freezing rotation locks the wheels, which acts as the handbrake. Holding Space
 				// or setting CarHandbrake keeps them locked.
-				this.Wheels[i].rigidbody.rigidbody.freezeRotation = true;
+				this.Wheels[i].rigidbody.freezeRotation = true;
 				i++;
 			}
 		}
@@ -143,7 +139,7 @@ public class Move_main : MonoBehaviour
 			int j = 0;
 			while (j <= this.Wheels.Length - 1)
 			{
-				this.Wheels[j].rigidbody.rigidbody.freezeRotation = false;
+				this.Wheels[j].rigidbody.freezeRotation = false;
 				j++;
 			}
 		}
@@ -152,7 +148,7 @@ public class Move_main : MonoBehaviour
 		{
 			Application.LoadLevel(Application.loadedLevel);
 		}
-		if (Input.GetKey(KeyCode.Z) || Move_main.CarFlip == flag)
+		if (Input.GetKey(KeyCode.Z) || Move_main.CarFlip)
 		{
 			this.FlipCar();
 		}
@@ -163,19 +159,16 @@ public class Move_main : MonoBehaviour
 		// Rebuilding the rotation from the forward vector alone removes roll, so the car sits
 		// upright again. It is also lifted 0.2 units each step while Z or CarFlip is held.
 		this.Ensemble.transform.rotation = Quaternion.LookRotation(this.Ensemble.transform.forward);
-		float num = this.Car.transform.position.y + 0.2f;
 		Vector3 position = this.Car.transform.position;
-		float num2;
-		position.y = num2 = num;
-		Vector3 position2;
-		this.Car.transform.position = position2 = position;
+		position.y = this.Car.transform.position.y + 0.2f;
+		this.Car.transform.position = position;
 	}
 
 	public virtual void GetCurrentspeed()
 	{
 		// Converts m/s to km/h. For example, 10 m/s times 3.6 gives 36, and the result is
 		// truncated to an int.
-		Move_main.CurrentSpeed = (int)(((Rigidbody)this.CarBody.rigidbody).velocity.magnitude * 3.6f);
+		Move_main.CurrentSpeed = (int)(this.CarBody.rigidbody.velocity.magnitude * 3.6f);
 		this.CurrentSpeedInKmph = Move_main.CurrentSpeed;
 	}
 
