@@ -36,8 +36,7 @@ public class CarSoundController : MonoBehaviour
 
     public virtual void FixedUpdate()
     {
-        bool flag = true;
-        if (Move.CarMoveLeft == flag)
+        if (Move.CarMoveLeft)
         {
             // With the defaults the pitch climbs from 1 to 1.8 in about 0.8 seconds and falls back
             // in about 0.56 seconds; one step may overshoot either limit slightly.
@@ -46,7 +45,7 @@ public class CarSoundController : MonoBehaviour
         }
         else
         {
-            if (Move.CarMoveRight == flag)
+            if (Move.CarMoveRight)
             {
                 if (! (audio.pitch >= MaxPitch))
                 { audio.pitch += Time.deltaTime / TimeToIncrease; }

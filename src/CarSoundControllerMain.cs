@@ -35,15 +35,14 @@ public class CarSoundControllerMain : MonoBehaviour
 
     public virtual void FixedUpdate()
     {
-        bool flag = true;
-        if (Move_main.CarMoveLeft == flag)
+        if (Move_main.CarMoveLeft)
         {
             if (! (audio.pitch >= MaxPitch))
             { audio.pitch += Time.deltaTime / TimeToIncrease; }
         }
         else
         {
-            if (Move_main.CarMoveRight == flag)
+            if (Move_main.CarMoveRight)
             {
                 if (! (audio.pitch >= MaxPitch))
                 { audio.pitch += Time.deltaTime / TimeToIncrease; }

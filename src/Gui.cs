@@ -87,9 +87,8 @@ public class Gui : MonoBehaviour
 
     public virtual void OnGUI()
     {
-        bool flag = true;
         Gui.AutoResize(Swidth, Sheight);
-        if (GuiEnabled == flag)
+        if (GuiEnabled)
         {
             GUI.Box(new Rect((float)40, (float)40, (float)160, (float)60), "Statistics");
             GUI.Label(new Rect((float)50,
@@ -130,7 +129,7 @@ public class Gui : MonoBehaviour
                                (float)Screen.height),
                       "\'Z\' - Flip the car");
         }
-        if (TouchButtonsEnabledLocal == flag && ! pause_)
+        if (TouchButtonsEnabledLocal && ! pause_)
         {
             if (! LeftBtnTexture || ! RightBtnTexture || ! HandbrakeBtnTexture || ! FlipBtnTexture || ! ResetBtnTexture)
             {
@@ -171,7 +170,7 @@ public class Gui : MonoBehaviour
                 }
             }
         }
-        else if (TouchButtonsEnabledLocal == flag)
+        else if (TouchButtonsEnabledLocal)
         { Move.CarHandbrake = true; }
     }
 
