@@ -29,7 +29,7 @@ public class CarSoundController : MonoBehaviour
 
     public virtual void Start()
     {
-        audio.pitch = (float)StartingPitch;
+        audio.pitch = StartingPitch;
         if (PlayerPrefs.GetInt("SoundFx", 1) == 1)
         { audio.Play(); }
     }

@@ -28,7 +28,7 @@ public class CarSoundControllerMain : MonoBehaviour
 
     public virtual void Start()
     {
-        audio.pitch = (float)StartingPitch;
+        audio.pitch = StartingPitch;
         if (PlayerPrefs.GetInt("SoundFx", 1) == 1)
         { audio.Play(); }
     }

@@ -96,7 +96,7 @@ public class Game_GUI : MonoBehaviour
         {
             // Time scale 0 freezes physics and timed movement while the pause menu is open; every
             // way out of the menu must set it back to 1.
-            Time.timeScale = (float)0;
+            Time.timeScale = 0;
             pause_bool = true;
         }
         else
@@ -162,7 +162,7 @@ public class Game_GUI : MonoBehaviour
             {
                 if (PlayerPrefs.GetInt("SoundFx", 1) == 1)
                 { audio.Play(); }
-                Time.timeScale = (float)0;
+                Time.timeScale = 0;
                 pause_bool = true;
             }
         }
@@ -188,7 +188,7 @@ public class Game_GUI : MonoBehaviour
         {
             if (PlayerPrefs.GetInt("SoundFx", 1) == 1)
             { audio.Play(); }
-            Time.timeScale = (float)1;
+            Time.timeScale = 1;
             Application.LoadLevel("Main");
         }
         if (GUI.Button(new Rect((float)(Pause_bg.width / 2 - (float)34),
@@ -200,7 +200,7 @@ public class Game_GUI : MonoBehaviour
         {
             if (PlayerPrefs.GetInt("SoundFx", 1) == 1)
             { audio.Play(); }
-            Time.timeScale = (float)1;
+            Time.timeScale = 1;
             Application.LoadLevel(Application.loadedLevelName);
         }
         if (GUI.Button(new Rect(Pause_bg.width / 2 + (float)68,
@@ -212,7 +212,7 @@ public class Game_GUI : MonoBehaviour
         {
             if (PlayerPrefs.GetInt("SoundFx", 1) == 1)
             { audio.Play(); }
-            Time.timeScale = (float)1;
+            Time.timeScale = 1;
             pause_bool = false;
         }
         GUI.EndGroup();

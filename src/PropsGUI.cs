@@ -20,7 +20,7 @@ public class PropsGUI : MonoBehaviour
 	{
 		// The texture is drawn at its own pixel size from the top-left corner, so it only covers
 		// the whole screen when its size matches.
-		GUI.DrawTexture(new Rect(0f, 0f, (float)this.car.width, (float)this.car.height), this.car);
+		GUI.DrawTexture(new Rect(0f, 0f, this.car.width, this.car.height), this.car);
 	}
 
 	public virtual void Main()
