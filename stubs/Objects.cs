@@ -97,11 +97,6 @@ namespace UnityEngine
             get { return gameObject.transform; }
         }
 
-        public Rigidbody rigidbody
-        {
-            get { return gameObject.rigidbody; }
-        }
-
         public AudioSource audio
         {
             get { return gameObject.audio; }
